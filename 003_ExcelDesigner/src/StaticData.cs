@@ -1,0 +1,13 @@
+using LicenseLibrary;
+
+
+namespace ExcelDesigner
+{
+    public class StaticData
+    {
+        /// <summary>
+        /// Read by UseRecord.WriteUsingTime to decide whether to record a time.
+        /// </summary>
+        public static LicenseMode currentLicenseMode;
+    }
+}
