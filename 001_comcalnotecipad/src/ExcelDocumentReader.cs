@@ -281,19 +281,19 @@ namespace com.calnotec.ipad
                 switch (xlHAlign)
                 {
                     case Excel.XlHAlign.xlHAlignLeft:
-                        stringObj.HAlign = StringObject.HAligns.Left;
+                        stringObj.HAlign = StringObject.HAligns.left;
                         break;
                     case Excel.XlHAlign.xlHAlignCenter:
-                        stringObj.HAlign = StringObject.HAligns.Center;
+                        stringObj.HAlign = StringObject.HAligns.center;
                         break;
                     case Excel.XlHAlign.xlHAlignRight:
-                        stringObj.HAlign = StringObject.HAligns.Right;
+                        stringObj.HAlign = StringObject.HAligns.right;
                         break;
                     case Excel.XlHAlign.xlHAlignDistributed:
-                        stringObj.HAlign = StringObject.HAligns.Distributed;
+                        stringObj.HAlign = StringObject.HAligns.distributed;
                         break;
                     case Excel.XlHAlign.xlHAlignJustify:
-                        stringObj.HAlign = StringObject.HAligns.Justify;
+                        stringObj.HAlign = StringObject.HAligns.justify;
                         break;
                     default:
                         break;
@@ -301,7 +301,7 @@ namespace com.calnotec.ipad
             }
             catch (Exception)
             {
-                stringObj.HAlign = StringObject.HAligns.Left;
+                stringObj.HAlign = StringObject.HAligns.left;
             }
         }
 
@@ -315,19 +315,19 @@ namespace com.calnotec.ipad
                 switch (xlVAlign)
                 {
                     case Excel.XlVAlign.xlVAlignTop:
-                        stringObj.VAlign = StringObject.VAligns.Top;
+                        stringObj.VAlign = StringObject.VAligns.top;
                         break;
                     case Excel.XlVAlign.xlVAlignCenter:
-                        stringObj.VAlign = StringObject.VAligns.Middle;
+                        stringObj.VAlign = StringObject.VAligns.center;
                         break;
                     case Excel.XlVAlign.xlVAlignBottom:
-                        stringObj.VAlign = StringObject.VAligns.Bottom;
+                        stringObj.VAlign = StringObject.VAligns.bottom;
                         break;
                     case Excel.XlVAlign.xlVAlignJustify:
-                        stringObj.VAlign = StringObject.VAligns.Justify;
+                        stringObj.VAlign = StringObject.VAligns.justify;
                         break;
                     case Excel.XlVAlign.xlVAlignDistributed:
-                        stringObj.VAlign = StringObject.VAligns.Distributed;
+                        stringObj.VAlign = StringObject.VAligns.distributed;
                         break;
                     default:
                         break;
@@ -335,7 +335,7 @@ namespace com.calnotec.ipad
             }
             catch (Exception)
             {
-                stringObj.VAlign = StringObject.VAligns.Top;
+                stringObj.VAlign = StringObject.VAligns.top;
             }
         }
 
@@ -354,16 +354,16 @@ namespace com.calnotec.ipad
                 switch (value)
                 {
                     case Excel.XlOrientation.xlUpward:
-                        stringObj.Orientation = StringObject.Orientations.Up;
+                        stringObj.Orientation = StringObject.Orientations.upward;
                         break;
                     case Excel.XlOrientation.xlDownward:
-                        stringObj.Orientation = StringObject.Orientations.Down;
+                        stringObj.Orientation = StringObject.Orientations.downward;
                         break;
                     case Excel.XlOrientation.xlVertical:
-                        stringObj.Orientation = StringObject.Orientations.Vertical;
+                        stringObj.Orientation = StringObject.Orientations.vertical;
                         break;
                     case Excel.XlOrientation.xlHorizontal:
-                        stringObj.Orientation = StringObject.Orientations.Normal;
+                        stringObj.Orientation = StringObject.Orientations.horizontal;
                         break;
                     default:
                         break;
@@ -445,7 +445,7 @@ namespace com.calnotec.ipad
                 if (((XlLineStyle)excelCell.Borders[XlBordersIndex.xlDiagonalDown].LineStyle) != Excel.XlLineStyle.xlLineStyleNone)
                 {
                     LineObject lineObj = new LineObject();
-                    lineObj.LineType = LineObject.LineTypes.DiagonalDown;
+                    lineObj.LineType = LineObject.LineTypes.CommonOblique;
                     lineObj.StartX = left;
                     lineObj.StartY = top;
                     lineObj.EndX = left + width;
@@ -458,7 +458,7 @@ namespace com.calnotec.ipad
                 if (((XlLineStyle)excelCell.Borders[XlBordersIndex.xlDiagonalUp].LineStyle) != Excel.XlLineStyle.xlLineStyleNone)
                 {
                     LineObject lineObj = new LineObject();
-                    lineObj.LineType = LineObject.LineTypes.DiagonalUp;
+                    lineObj.LineType = LineObject.LineTypes.ReverseOblique;
                     // The up-diagonal is stored from top-right to bottom-left, so StartY is always
                     // the smaller Y.
                     lineObj.StartX = left + width;
@@ -579,27 +579,27 @@ namespace com.calnotec.ipad
             switch (lineStyle)
             {
                 case Excel.XlLineStyle.xlDashDotDot:
-                    lineObj.LineStyle = LineObject.LineStyles.DotDotLine;
+                    lineObj.LineStyle = LineObject.LineStyles.dash_dot_dot;
                     break;
                 case Excel.XlLineStyle.xlDot:
-                    lineObj.LineStyle = LineObject.LineStyles.DotLine;
+                    lineObj.LineStyle = LineObject.LineStyles.dot;
                     break;
                 case Excel.XlLineStyle.xlSlantDashDot:
-                    lineObj.LineStyle = LineObject.LineStyles.SlantDotLine;
+                    lineObj.LineStyle = LineObject.LineStyles.slant_dash_dot;
                     break;
                 case Excel.XlLineStyle.xlLineStyleNone:
                     break;
                 case Excel.XlLineStyle.xlContinuous:
-                    lineObj.LineStyle = LineObject.LineStyles.SolidLine;
+                    lineObj.LineStyle = LineObject.LineStyles.continuous;
                     break;
                 case Excel.XlLineStyle.xlDash:
-                    lineObj.LineStyle = LineObject.LineStyles.DashLine;
+                    lineObj.LineStyle = LineObject.LineStyles.dash;
                     break;
                 case Excel.XlLineStyle.xlDashDot:
-                    lineObj.LineStyle = LineObject.LineStyles.DotDashLine;
+                    lineObj.LineStyle = LineObject.LineStyles.dash_dot;
                     break;
                 case Excel.XlLineStyle.xlDouble:
-                    lineObj.LineStyle = LineObject.LineStyles.DoubleLine;
+                    lineObj.LineStyle = LineObject.LineStyles.double_line;
                     break;
                 default:
                     break;
@@ -609,16 +609,16 @@ namespace com.calnotec.ipad
             switch (weight)
             {
                 case Excel.XlBorderWeight.xlHairline:
-                    lineObj.Weight = LineObject.LineWeight.Hairline;
+                    lineObj.Weight = LineObject.LineWeight.hairline;
                     break;
                 case Excel.XlBorderWeight.xlMedium:
-                    lineObj.Weight = LineObject.LineWeight.Medium;
+                    lineObj.Weight = LineObject.LineWeight.medium;
                     break;
                 case Excel.XlBorderWeight.xlThick:
-                    lineObj.Weight = LineObject.LineWeight.Strong;
+                    lineObj.Weight = LineObject.LineWeight.thick;
                     break;
                 case Excel.XlBorderWeight.xlThin:
-                    lineObj.Weight = LineObject.LineWeight.Normal;
+                    lineObj.Weight = LineObject.LineWeight.thin;
                     break;
                 default:
                     break;
@@ -815,29 +815,29 @@ namespace com.calnotec.ipad
         private LineObject GetShapeLineObject(Excel.Shape shape, float startX, float startY, float endX, float endY)
         {
             LineObject lineObject = new LineObject();
-            lineObject.LineStyle = LineObject.LineStyles.SolidLine;
+            lineObject.LineStyle = LineObject.LineStyles.continuous;
             // Single maps to Normal, ThinThin to Medium and ThinThick to Strong. Every other style
             // is Normal. The line is always drawn solid.
             switch (shape.Line.Style)
             {
                 case MsoLineStyle.msoLineSingle:
                     {
-                        lineObject.Weight = LineObject.LineWeight.Normal;
+                        lineObject.Weight = LineObject.LineWeight.thin;
                     }
                     break;
                 case MsoLineStyle.msoLineThinThin:
                     {
-                        lineObject.Weight = LineObject.LineWeight.Medium;
+                        lineObject.Weight = LineObject.LineWeight.medium;
                     }
                     break;
                 case MsoLineStyle.msoLineThinThick:
                     {
-                        lineObject.Weight = LineObject.LineWeight.Strong;
+                        lineObject.Weight = LineObject.LineWeight.thick;
                     }
                     break;
                 default:
                     {
-                        lineObject.Weight = LineObject.LineWeight.Normal;
+                        lineObject.Weight = LineObject.LineWeight.thin;
                     }
                     break;
             }
@@ -922,7 +922,7 @@ namespace com.calnotec.ipad
         {
             CellInfo cell = new CellInfo()
             {
-                CellType = CellTypes.Normal,
+                CellType = CellTypes.Range,
                 ColumnIndex = excelCell.Column,
                 RowIndex = excelCell.Row,
                 Address = excelCell.get_Address(Type.Missing, Type.Missing, XlReferenceStyle.xlA1, Type.Missing, Type.Missing)
@@ -1158,7 +1158,7 @@ namespace com.calnotec.ipad
                     // Shape-owned controls are skipped, so only controls placed in ordinary cells
                     // can be referenced. The comparison is exact, so it relies on NewCellInfo
                     // having stripped the "$" signs and on the formula already being upper-cased.
-                    if (conobj.owner.CellType == CellTypes.Normal && conobj.owner.Address == strMatch)
+                    if (conobj.owner.CellType == CellTypes.Range && conobj.owner.Address == strMatch)
                     {
                         resid = conobj.ResultID.ToString();
                         break;

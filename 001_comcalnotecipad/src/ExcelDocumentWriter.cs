@@ -9,6 +9,7 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.InteropServices;
 using Font = System.Drawing.Font;
+using CalnoTec.Common;
 using MsoTriState = Microsoft.Office.Core.MsoTriState;
 
 namespace com.calnotec.ipad
@@ -371,13 +372,13 @@ namespace com.calnotec.ipad
                     switch (controlType)
                     {
                         case ControlType.Label:
-                        case ControlType.Text: //label ,text
+                        case ControlType.TextBox: //label ,text
                             {
                                 //textbox对象写入检索值
                                 targetShape.TextEffect.Text = resultValue;
                                 break;
                             }
-                        case ControlType.Generic: //签名
+                        case ControlType.Stamp: //签名
                             {
 
                                 //印章
@@ -432,14 +433,14 @@ namespace com.calnotec.ipad
 
                                 break;
                             }
-                        case ControlType.MultiControls:  //需要组合的作出
+                        case ControlType.MultiControl:  //需要组合的作出
                             {
                                 //textbox对象写入检索值
                                 targetShape.TextEffect.Text = GetMultiControlText(control);
                                 break;
                             }
 
-                        case ControlType.Picture:  //写入一个图片
+                        case ControlType.Image:  //写入一个图片
                             {
 
                                 //textbox对象写入检索值
@@ -462,12 +463,12 @@ namespace com.calnotec.ipad
                                 break;
                             }
 
-                        case ControlType.SingleSelectInput:
+                        case ControlType.TextView:
                             {
                                 targetShape.TextEffect.Text = resultValue;
                                 break;
                             }
-                        case ControlType.Memo:
+                        case ControlType.MemoButton:
                             {
                                 // memoDisplayMode comes from the lookup at the start of this
                                 // method, so image memos become pictures and other memos stay
@@ -513,13 +514,13 @@ namespace com.calnotec.ipad
                     switch (controlType)
                     {
                         case ControlType.Label:
-                        case ControlType.Text: //label ,text
+                        case ControlType.TextBox: //label ,text
                             {
 
                                 targetRange.Value2 = resultValue;
                                 break;
                             }
-                        case ControlType.Generic: //签名
+                        case ControlType.Stamp: //签名
                             { 
                                 //印章
                                 if (resultValue != "")
@@ -573,14 +574,14 @@ namespace com.calnotec.ipad
 
                                 break;
                             }
-                        case ControlType.MultiControls:  //需要组合的作出
+                        case ControlType.MultiControl:  //需要组合的作出
                             {
                                 //textbox对象写入检索值
                                 targetRange.Value2 = GetMultiControlTextWithImage(targetSheet,control, targetRange);
                                 break;
                             }
 
-                        case ControlType.Picture:  //写入一个图片
+                        case ControlType.Image:  //写入一个图片
                             {
 
                                 //textbox对象写入检索值
@@ -600,12 +601,12 @@ namespace com.calnotec.ipad
                                 break;
                             }
 
-                        case ControlType.SingleSelectInput:
+                        case ControlType.TextView:
                             {
                                 targetRange.Value2 = resultValue;
                                 break;
                             }
-                        case ControlType.Memo:
+                        case ControlType.MemoButton:
                             {
                                 if (memoDisplayMode)
                                 { 

@@ -46,8 +46,7 @@ namespace com.calnotec.ipad
         public static ControlType ConvertStringToControlType(string controlType)
         {
             controlType = controlType.ToLower();
-            // Unknown names fall back to TextBox. Image has no case, so "image" also gives
-            // TextBox. A null argument throws on ToLower.
+            // Unknown names fall back to TextBox. A null argument throws on ToLower.
             ControlType result = ControlType.TextBox;
             switch (controlType)
             {
@@ -69,6 +68,8 @@ namespace com.calnotec.ipad
                     return ControlType.Stamp;
                 case @"memobutton":
                     return ControlType.MemoButton;
+                case @"image":
+                    return ControlType.Image;
             }
             return result;
         }
