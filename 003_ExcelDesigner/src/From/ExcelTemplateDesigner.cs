@@ -900,7 +900,7 @@ namespace ExcelDesigner.From
                 object calnotec_key = null;
                 try
                 {
-                    calnotec = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\CalnoTec\TORVEDOR");
+                    calnotec = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\CalnoTec\NEICLT");
                 }
                 catch
                 {}

@@ -1,0 +1,10 @@
+namespace ExcelDesigner.Parser
+{
+    /// <summary>
+    /// 雛型の種類
+    /// </summary>
+    public enum TemplateType
+    {
+        EXCEL
+    }
+}
