@@ -11,5 +11,4 @@ if [ -n "$need" ]; then
 fi
 dotnet build ExcelDesigner.sln -c Release -nologo -v q
 export MONO_IOMAP=all
-xvfb-run -a mono ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe \
-  tests/bin/Release/net48/Tests.dll -noappdomain -parallel none "$@"
+xvfb-run -a mono tests/bin/Release/net48/xunit.console.exe tests/bin/Release/net48/Tests.dll -parallel none "$@"

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using ExcelDesigner;
+using ExcelDesigner.From;
+using Xunit;
+
+namespace Tests
+{
+    public class DesignerTests
+    {
+        private static string Local(string key)
+        {
+            return CommonFunction.GetLocalString(key);
+        }
+
+        [Fact]
+        public void LicenceDialogShowsTheTrialAndRefusesWrongKeys()
+        {
+            using (new TrialState(true))
+            {
+                List<string> seen = new List<string>();
+                string restDays = null, machineCode = null, copied = null;
+                Ui.When(f => f is FrmRegLicense, dialog =>
+                {
+                    restDays = Ui.All(dialog).First(c => c.Name == "lblRestDay").Text;
+                    machineCode = Ui.All(dialog).First(c => c.Name == "txtMachineID").Text;
+                    Ui.Click(dialog, "btnCopy");
+                    copied = Clipboard.GetText();
+                    Ui.Answer(DialogResult.OK, seen);
+                    Ui.Click(dialog, "btnCheckLicense");
+                    Ui.All(dialog).First(c => c.Name == "txtLicense").Text = "1234-5678";
+                    Ui.Answer(DialogResult.OK, seen);
+                    Ui.Click(dialog, "btnCheckLicense");
+                    Ui.Click(dialog, "btnTry");
+                });
+                ExcelTemplateDesigner designer = new ExcelTemplateDesigner();
+                designer.Show();
+                Ui.Pump();
+                Assert.Equal("30", restDays);
+                Assert.Equal(LicenseLibrary.Common.GetMachineCode(), machineCode);
+                Assert.Equal(machineCode, copied);
+                Assert.Equal(new[] { Local("MSG_0010"), Local("MSG_0010") }, seen);
+                Assert.EndsWith("(" + Local("INF_Version") + ")", designer.Text);
+                Assert.True(StaticData.currentLicenseMode.IsTrail);
+                designer.Close();
+            }
+        }
+    
+        [Fact]
+        public void WithoutAnInstallDateTheTrialIsOverAndCloseEndsTheProgram()
+        {
+            using (new TrialState(false))
+            {
+                string button = null;
+                Ui.When(f => f is FrmRegLicense, dialog =>
+                {
+                    button = Ui.All(dialog).First(c => c.Name == "btnTry").Text;
+                    Ui.Click(dialog, "btnTry");
+                });
+                ExcelTemplateDesigner designer = new ExcelTemplateDesigner();
+                // Application.Exit closes the window while it is still being shown
+                Record.Exception(() => designer.Show());
+                Assert.Equal(Local("MSG_Close"), button);
+                Assert.True(StaticData.currentLicenseMode.IsExpired);
+                Assert.True(designer.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void ARecordOfUseAfterTheClockMakesTheTrialExpire()
+        {
+            using (TrialState trial = new TrialState(true))
+            {
+                ExcelTemplateDesigner designer = Ui.Start();
+                designer.Close();
+                DateTime recorded = new UseRecord().ReadLastUsingTime();
+                Assert.InRange(recorded, DateTime.Now.AddMinutes(-1), DateTime.Now);
+
+                File.WriteAllText(trial.RecordFile, new LicenseLibrary.Des().EncryptString(DateTime.Now.AddDays(1).ToString()));
+                string restDays = null;
+                Ui.When(f => f is FrmRegLicense, dialog =>
+                {
+                    restDays = Ui.All(dialog).First(c => c.Name == "lblRestDay").Text;
+                    Ui.Click(dialog, "btnTry");
+                });
+                designer = new ExcelTemplateDesigner();
+                Record.Exception(() => designer.Show());
+                Assert.Equal("0", restDays);
+                Assert.True(StaticData.currentLicenseMode.IsExpired);
+                Assert.True(designer.IsDisposed);
+            }
+        }
+
+        [Fact]
+        public void TreeIsBuiltFromTheMenuXml()
+        {
+            string menu = Path.Combine(Application.StartupPath, "MyMenuExplan." + System.Globalization.CultureInfo.CurrentCulture.Name + ".xml");
+            File.WriteAllText(menu, "<menu><root namejp='Word' kbn='word'><textBox namejp='T'/></root>"
+                + "<root namejp='共通' kbn='ALL'><textBox namejp='テキスト' desc='入力欄'/><separator text='--'/>"
+                + "<newTag controlclass='ExcelDesigner.From.Control.CreateControl'/></root><root namejp='無区分'/></menu>");
+            try
+            {
+                using (new TrialState(true))
+                {
+                    ExcelTemplateDesigner designer = Ui.Start();
+                    TreeView tree = Ui.Field<TreeView>(designer, "treeView1");
+                    Assert.Equal(new[] { "共通", "無区分" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                    TreeNode[] items = tree.Nodes[0].Nodes.Cast<TreeNode>().ToArray();
+                    Assert.IsType<ExcelDesigner.Parser.ModelTreeNode>(items[0]);
+                    Assert.Equal("入力欄", items[0].ToolTipText);
+                    Assert.Equal("--", items[1].Text);
+                    Assert.IsType<ExcelDesigner.Parser.ControlTreeNode>(items[2]);
+                    Assert.Equal("newTag", items[2].Text);
+
+                    File.WriteAllText(menu, "<menu><root namejp='再読込'/></menu>");
+                    // reloading runs the form's load again, and with it the licence check
+                    Ui.When(f => f is FrmRegLicense, f => Ui.Click(f, "btnTry"));
+                    Ui.Menu(designer, "tsmiRelordXML");
+                    Assert.Equal("再読込", tree.Nodes.Cast<TreeNode>().Single().Text);
+                    designer.Close();
+                }
+            }
+            finally
+            {
+                File.Delete(menu);
+            }
+        }
+    }
+}
