@@ -11,4 +11,4 @@ if [ -n "$need" ]; then
 fi
 dotnet build ExcelDesigner.sln -c Release -nologo -v q
 export MONO_IOMAP=all
-xvfb-run -a mono tests/bin/Release/net48/xunit.console.exe tests/bin/Release/net48/Tests.dll -parallel none "$@"
+xvfb-run -a mono tests/bin/Release/net48/xunit.console.exe tests/bin/Release/net48/Tests.dll -noshadow -parallel none "$@"

@@ -5,6 +5,8 @@ using System.Linq;
 using System.Windows.Forms;
 using ExcelDesigner;
 using ExcelDesigner.From;
+using Workbook = Microsoft.Office.Interop.Excel.Workbook;
+using Worksheet = Microsoft.Office.Interop.Excel.Worksheet;
 using Xunit;
 
 namespace Tests
@@ -127,6 +129,98 @@ namespace Tests
             {
                 File.Delete(menu);
             }
+        }
+    
+        private static Workbook Document(ExcelTemplateDesigner designer)
+        {
+            return Ui.Field<Workbook>(designer, "currentExcelDocument");
+        }
+
+        private static string CellText(string path, string address)
+        {
+            using (MemoryStream data = new MemoryStream(File.ReadAllBytes(path)))
+            {
+                return Templates.Cell(new NPOI.XSSF.UserModel.XSSFWorkbook(data).GetSheetAt(0), address).ToString();
+            }
+        }
+
+        private static void Type(ExcelTemplateDesigner designer, string text)
+        {
+            ((Worksheet)Document(designer).ActiveSheet).Cells[6, 4].Value2 = text;
+        }
+
+        [Fact]
+        public void TemplatesAreMadeOpenedAndClosed()
+        {
+            string folder = Templates.NewFolder();
+            string template = Templates.Designable(folder);
+            string noArea = Templates.Designable(folder, "noarea.xlsx", false);
+            List<string> seen = new List<string>();
+            using (new TrialState(true))
+            {
+                ExcelTemplateDesigner designer = Ui.Start();
+                designer.ResultID = 5;
+                Ui.Menu(designer, "tsmiCreateNewTemplate");
+                Assert.Equal(1, designer.ResultID);
+                Assert.Equal(1, Ui.Field<Microsoft.Office.Interop.Excel.Application>(designer, "currentExcelApp").Workbooks.Count);
+
+                // a template without a print area opens with the IDs at 1
+                Ui.Answer(DialogResult.No, seen);
+                Ui.ChooseFile(noArea);
+                Ui.Answer(DialogResult.OK, seen);
+                Ui.Menu(designer, "tsmiOpenTemplate");
+                Assert.Equal(new[] { Local("MSG_0007"), Local("MSG_0009") }, seen);
+                Assert.Equal(1, designer.ResultID);
+
+                Ui.Answer(DialogResult.No, seen);
+                Ui.ChooseFile(template);
+                Ui.Menu(designer, "tsmiOpenTemplate");
+                Assert.Equal(8, designer.ResultID);
+
+                Type(designer, "edited");
+                Ui.Answer(DialogResult.Cancel, seen);
+                Ui.Menu(designer, "tsmiClose");
+                Assert.NotNull(Document(designer));
+                Ui.Answer(DialogResult.Yes, seen);
+                Ui.Menu(designer, "tsmiClose");
+                Assert.Null(Document(designer));
+                Assert.Equal("edited", CellText(template, "D6"));
+                Assert.Equal(Local("MSG_0006"), seen.Last());
+
+                Ui.ChooseFile(template);
+                Ui.Menu(designer, "tsmiOpenTemplate");
+                Type(designer, "discarded");
+                Ui.Answer(DialogResult.Cancel, seen);
+                Ui.Menu(designer, "tsmiExit");
+                Assert.True(designer.Visible);
+                Ui.Answer(DialogResult.No, seen);
+                Ui.Menu(designer, "tsmiExit");
+                Assert.True(designer.IsDisposed);
+                Assert.Equal("edited", CellText(template, "D6"));
+                Assert.Equal(Local("MSG_0006"), seen.Last());
+            }
+        }
+
+        [Serializable]
+        private class Saved
+        {
+            public List<int> Ids = new List<int> { 1, 2 };
+            public object Extra;
+        }
+
+        [Fact]
+        public void SavedObjectsLoadBackUnlessTheyHoldAnotherLibrarysType()
+        {
+            string path = Path.Combine(Templates.NewFolder(), "saved.bin");
+            SerializeController<Saved> controller = new SerializeController<Saved>();
+            Assert.Null(controller.DeserializeFromFile(path));
+            controller.SerializeToFile(new Saved { Extra = DateTime.Today }, path);
+            Saved loaded = controller.DeserializeFromFile(path);
+            Assert.Equal(new List<int> { 1, 2 }, loaded.Ids);
+            Assert.Equal(DateTime.Today, loaded.Extra);
+
+            controller.SerializeToFile(new Saved { Extra = new System.Drawing.Point(1, 2) }, path);
+            Assert.ThrowsAny<System.Runtime.Serialization.SerializationException>(() => controller.DeserializeFromFile(path));
         }
     }
 }

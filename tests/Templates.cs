@@ -103,5 +103,28 @@ namespace Tests
             Write(book, path);
             return path;
         }
+    
+        /// <summary>
+        /// A template for the designer: print area A1:D8, a control with resultID 7 in A1, B4:C4
+        /// merged, and B2:C4 selected when it was saved.
+        /// </summary>
+        internal static string Designable(string folder, string name = "design.xlsx", bool printArea = true)
+        {
+            XSSFWorkbook book = new XSSFWorkbook();
+            XSSFSheet sheet = (XSSFSheet)book.CreateSheet("Sheet1");
+            Cell(sheet, "A1").SetCellValue("${textBox?resultID=7}");
+            sheet.AddMergedRegion(new CellRangeAddress(3, 3, 1, 2));
+            NPOI.OpenXmlFormats.Spreadsheet.CT_SheetView view = sheet.GetCTWorksheet().sheetViews.GetSheetViewArray(0);
+            NPOI.OpenXmlFormats.Spreadsheet.CT_Selection selection = view.SizeOfSelectionArray() > 0 ? view.GetSelectionArray(0) : view.AddNewSelection();
+            selection.activeCell = "B2";
+            selection.sqref = "B2:C4";
+            if (printArea)
+            {
+                book.SetPrintArea(0, "$A$1:$D$8");
+            }
+            string path = Path.Combine(folder, name);
+            Write(book, path);
+            return path;
+        }
     }
 }

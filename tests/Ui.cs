@@ -52,7 +52,7 @@ namespace Tests
             When(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm", dialog =>
             {
                 List<Control> controls = All(dialog).ToList();
-                controls.First(c => c.GetType() == typeof(ComboBox) && c.Text == "").Text = path;
+                controls.First(c => c.GetType() == typeof(ComboBox) && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown).Text = path;
                 ((Button)controls.First(c => c is Button && (c.Text == "Open" || c.Text == "Save"))).PerformClick();
             });
         }
