@@ -82,6 +82,16 @@ namespace Tests
             Pump();
         }
 
+        /// <summary>Double-clicks the tree node of the menu element with this name.</summary>
+        internal static void DoubleClickNode(ExcelTemplateDesigner designer, string name)
+        {
+            TreeView tree = Field<TreeView>(designer, "treeView1");
+            TreeNode node = tree.Nodes.Cast<TreeNode>().SelectMany(root => root.Nodes.Cast<TreeNode>()).First(n => n.Name == name);
+            designer.GetType().GetMethod("treeView1_NodeMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(designer, new object[] { tree, new TreeNodeMouseClickEventArgs(node, MouseButtons.Left, 2, 0, 0) });
+            Pump();
+        }
+
         internal static T Field<T>(object owner, string name)
         {
             return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);

@@ -62,10 +62,12 @@ namespace ExcelDesigner.From.Common
             this.rdoCell.Location = new System.Drawing.Point(12, 258);
             this.rdoCell.Size = new System.Drawing.Size(120, 20);
             this.rdoCell.Text = "セルに出力";
+            this.rdoCell.Name = "rdoCell";
             this.rdoCell.Checked = true;
             this.rdoSharp.Location = new System.Drawing.Point(140, 258);
             this.rdoSharp.Size = new System.Drawing.Size(200, 20);
             this.rdoSharp.Text = "テキストボックスに出力";
+            this.rdoSharp.Name = "rdoSharp";
             this.btnOK.Location = new System.Drawing.Point(216, 288);
             this.btnOK.Size = new System.Drawing.Size(75, 25);
             this.btnOK.Text = "OK";
