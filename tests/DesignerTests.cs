@@ -62,12 +62,10 @@ namespace Tests
                     button = Ui.All(dialog).First(c => c.Name == "btnTry").Text;
                     Ui.Click(dialog, "btnTry");
                 });
-                ExcelTemplateDesigner designer = new ExcelTemplateDesigner();
-                // Application.Exit closes the window while it is still being shown
-                Record.Exception(() => designer.Show());
+                Ui.RunMain();
                 Assert.Equal(Local("MSG_Close"), button);
                 Assert.True(StaticData.currentLicenseMode.IsExpired);
-                Assert.True(designer.IsDisposed);
+                Assert.All(Application.OpenForms.Cast<Form>(), f => Assert.True(f.IsDisposed));
             }
         }
 
@@ -88,11 +86,10 @@ namespace Tests
                     restDays = Ui.All(dialog).First(c => c.Name == "lblRestDay").Text;
                     Ui.Click(dialog, "btnTry");
                 });
-                designer = new ExcelTemplateDesigner();
-                Record.Exception(() => designer.Show());
+                Ui.RunMain();
                 Assert.Equal("0", restDays);
                 Assert.True(StaticData.currentLicenseMode.IsExpired);
-                Assert.True(designer.IsDisposed);
+                Assert.All(Application.OpenForms.Cast<Form>(), f => Assert.True(f.IsDisposed));
             }
         }
 

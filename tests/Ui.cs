@@ -106,6 +106,17 @@ namespace Tests
             }
         }
 
+        /// <summary>Runs the designer's own start, Program.Main, until the program ends.</summary>
+        internal static void RunMain()
+        {
+            typeof(ExcelTemplateDesigner).Assembly.EntryPoint.Invoke(null, null);
+            // Mono's Application.Run leaves the disposed window as this thread's main form when
+            // showing it fails; the program ends there, but later tests would build menus for it.
+            object thread = typeof(Application).GetNestedType("MWFThread", BindingFlags.NonPublic)
+                .GetProperty("Current", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).GetValue(null);
+            thread.GetType().GetProperty("Context", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(thread, null);
+        }
+
         /// <summary>Starts the designer as Program does, trying the trial in the licence dialog.</summary>
         internal static ExcelTemplateDesigner Start()
         {

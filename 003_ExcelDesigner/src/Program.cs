@@ -14,7 +14,15 @@ namespace ExcelDesigner
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new ExcelTemplateDesigner());
+            ExcelTemplateDesigner designer = new ExcelTemplateDesigner();
+            try
+            {
+                Application.Run(designer);
+            }
+            catch (ObjectDisposedException) when (designer.IsDisposed)
+            {
+                // an expired trial's Close (Application.Exit) disposed the window while Run was showing it
+            }
         }
     }
 }
