@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using CalnoTec.Common;
 using com.calnotec.ipad;
 using Xunit;
@@ -61,6 +63,15 @@ namespace Tests
             Assert.Contains(framework.LineObjectList, l => l.StartX == 0 && l.EndX == 20 && l.EndY == 0);
             Assert.Contains(framework.LineObjectList, l => l.StartX == 20 && l.EndX == 30);
             Assert.Single(framework.LineObjectList, l => l.EndY == 10);
+            Assert.Single(new HashSet<LineObject> { Line(0, 0, 0, 10, LineObject.LineWeight.thin), Line(0, 0, 0, 10, LineObject.LineWeight.thin) });
+
+            // a run stored last piece first, then the first, then the middle: none of it is lost
+            DocumentFramework run = new DocumentFramework();
+            run.AddLineObject(Line(20, 5, 30, 5, LineObject.LineWeight.thin));
+            run.AddLineObject(Line(0, 5, 10, 5, LineObject.LineWeight.thin));
+            run.AddLineObject(Line(10, 5, 20, 5, LineObject.LineWeight.thin));
+            run.ImprovementAllInfo();
+            Assert.Equal(30, run.LineObjectList.Sum(l => l.EndX - l.StartX));
         }
 
         [Fact]

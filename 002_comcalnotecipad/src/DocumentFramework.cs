@@ -119,9 +119,14 @@ namespace com.calnotec.ipad
             List<LineObject> deleteLineList = new List<LineObject>();
             // Merging mutates sendLineObj in place, so a line extended here can merge again with a
             // later neighbour in the same pass. For example, 0-10 absorbs 10-20 and becomes 0-20,
-            // then absorbs 20-30 if that line comes later in the list.
+            // then absorbs 20-30 if that line comes later in the list. A line already absorbed is
+            // deleted, so it absorbs nothing: what it took would be lost with it.
             foreach (LineObject sendLineObj in this.LineObjectList)
             {
+                if (deleteLineList.Contains(sendLineObj))
+                {
+                    continue;
+                }
                 #region 改善横ラインの長さ
                 foreach (LineObject secondLineObj in this.LineObjectList)
                 {

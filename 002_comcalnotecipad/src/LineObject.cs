@@ -87,12 +87,12 @@ namespace com.calnotec.ipad
         #region IComparable<LineInfo> メンバ
 
         /// <summary>
-        /// The hash is by reference while Equals is by coordinates, so two equal lines can hash
-        /// differently. Hash-based collections will therefore not treat them as duplicates.
+        /// The hash is by coordinates, as Equals is, so hash-based collections treat equal lines
+        /// as duplicates.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return StartX.GetHashCode() ^ StartY.GetHashCode() ^ EndX.GetHashCode() ^ EndY.GetHashCode();
         }
 
         public override bool Equals(object obj)
