@@ -64,5 +64,24 @@ namespace Tests
             Assert.Equal(-1, new ExcelDocumentWriter(Path.Combine(folder, "none.csv"), template).CreateResultExcelFile(Path.Combine(folder, "x.xlsx")));
             Assert.Equal(-1, new ExcelDocumentWriter(csv, Path.Combine(folder, "none.xlsx")).CreateResultExcelFile(Path.Combine(folder, "y.xlsx")));
         }
+
+        [Fact]
+        public void AMemoLookedUpAfterAnImageKeepsItsText()
+        {
+            string folder = Templates.NewFolder();
+            XSSFWorkbook book = new XSSFWorkbook();
+            ISheet sheet = book.CreateSheet("Sheet1");
+            Templates.Cell(sheet, "A1").SetCellValue("${image?resultid=1}");
+            Templates.Cell(sheet, "A2").SetCellValue("${memobutton?resultid=2}");
+            book.SetPrintArea(0, "$A$1:$B$2");
+            string template = Path.Combine(folder, "memo.xlsx");
+            Templates.Write(book, template);
+            string csv = Path.Combine(folder, "result.csv");
+            File.WriteAllText(csv, "2:メモ,1:img:" + Convert.ToBase64String(Templates.Png(Color.Black)) + "\n");
+
+            string output = Path.Combine(folder, "out.xlsx");
+            Assert.Equal(0, new ExcelDocumentWriter(csv, template).CreateResultExcelFile(output));
+            Assert.Equal("メモ", Text(Open(output).GetSheetAt(0), "A2"));
+        }
     }
 }

@@ -29,6 +29,7 @@ namespace com.calnotec.ipad
         {
             ApplicationClass excelApp = null;
             Workbook excelWorkbook = null;
+            Worksheet excelWorkSheet = null;
             DocumentFramework docFramework = new DocumentFramework();
             try
             {
@@ -37,11 +38,11 @@ namespace com.calnotec.ipad
 
                 excelWorkbook = excelApp.Workbooks._Open(excelFileName, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing, Type.Missing);
 
-                Worksheet excelWorkSheet = excelWorkbook.Sheets[1] as Worksheet;
+                excelWorkSheet = excelWorkbook.Sheets[1] as Worksheet;
                 string printArea = excelWorkSheet.PageSetup.PrintArea;
                 // Without a print area there is nothing to bound the cell scan, so the read stops
                 // here. The message asks the user to set a print area on the template file.
-                if (printArea == null)
+                if (string.IsNullOrEmpty(printArea))
                     throw new Exception("雛型ファイルに、印刷範囲を設定してください。");
 
                 ParseCellInfoFromExcel(docFramework, excelWorkSheet, printArea);
@@ -65,6 +66,7 @@ namespace com.calnotec.ipad
             }
             catch (Exception e)
             {
+                NAR(excelWorkSheet);  //出错时也释放工作表的引用
                 // Rethrowing with "throw e" resets the stack trace to this method.
                 throw e;
             }

@@ -245,6 +245,9 @@ namespace com.calnotec.ipad
                     WriteControlToExcel(sh, control);
                 }
 
+                // Saved here too, so that a failed save is thrown and the copy is not moved to
+                // the output as if it were filled.
+                book.Save();
                 return 0;
             }
             catch (Exception ex)
@@ -793,7 +796,8 @@ namespace com.calnotec.ipad
             //单元格的横坐标起点
             float width = float.Parse(excelCell.Left.ToString());
             // A 1x1 bitmap only supplies a Graphics to measure text; nothing is drawn.
-            using (Graphics g = Graphics.FromImage(new Bitmap(1, 1)))
+            using (Bitmap bitmap = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(bitmap))
             {
                 SizeF strSize = new SizeF();
                 strSize = g.MeasureString(strText, strFont);
@@ -813,7 +817,8 @@ namespace com.calnotec.ipad
 
         private SizeF GetSizeOfImage(string strInput, Font strFont)
         {
-            using (Graphics g = Graphics.FromImage(new Bitmap(1, 1)))
+            using (Bitmap bitmap = new Bitmap(1, 1))
+            using (Graphics g = Graphics.FromImage(bitmap))
             {
                 SizeF strSize = g.MeasureString(strInput, strFont);
                 return strSize;
@@ -982,6 +987,9 @@ namespace com.calnotec.ipad
         /// </summary>
         private string GetSingleCheckResultByResultID(int ResultID)
         {
+            // Each lookup starts as text; only an image item found here turns it to a picture.
+            memoDisplayMode = false;
+
             // ID 0 means the control is bound to no result.
             if (ResultID == 0)
             {
@@ -1228,12 +1236,15 @@ namespace com.calnotec.ipad
 
                 byte[] bytes = Convert.FromBase64String(strImageData);
 
-                System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes, 0, bytes.Length);
-                ms.Write(bytes, 0, bytes.Length);
-                Image image = Image.FromStream(ms, true);
-
-                // The image is always saved as PNG, whatever format it came in.
-                image.Save(strOutPutFile, ImageFormat.Png);
+                using (System.IO.MemoryStream ms = new System.IO.MemoryStream(bytes, 0, bytes.Length))
+                {
+                    ms.Write(bytes, 0, bytes.Length);
+                    using (Image image = Image.FromStream(ms, true))
+                    {
+                        // The image is always saved as PNG, whatever format it came in.
+                        image.Save(strOutPutFile, ImageFormat.Png);
+                    }
+                }
 
                 return true;
             }
