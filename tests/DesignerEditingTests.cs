@@ -8,6 +8,7 @@ using com.calnotec.ipad;
 using ExcelDesigner;
 using ExcelDesigner.From;
 using ExcelDesigner.From.Common;
+using NPOI.SS.Util;
 using NPOI.XSSF.UserModel;
 using Xunit;
 
@@ -140,6 +141,36 @@ namespace Tests
             }
         }
     
+        [Fact]
+        public void MergedAreasSideBySideGetOneExpressionEach()
+        {
+            string template = Templates.Designable(Templates.NewFolder());
+            XSSFWorkbook book;
+            using (MemoryStream data = new MemoryStream(File.ReadAllBytes(template)))
+            {
+                book = new XSSFWorkbook(data);
+            }
+            book.GetSheetAt(0).RemoveMergedRegion(0);
+            book.GetSheetAt(0).AddMergedRegion(new CellRangeAddress(1, 2, 1, 1));
+            book.GetSheetAt(0).AddMergedRegion(new CellRangeAddress(1, 2, 2, 2));
+            Templates.Write(book, template);
+            using (new TrialState(true))
+            {
+                ExcelTemplateDesigner designer = Open(template);
+                Options(new Dictionary<string, string>(), "btnOK");
+                Ui.DoubleClickNode(designer, "label");
+                Options(new Dictionary<string, string> { { "sharp", "" } }, "btnOK");
+                Ui.DoubleClickNode(designer, "label");
+                CloseSaving(designer);
+
+                XSSFSheet sheet = Saved(template);
+                Assert.Equal(new[] { "${label?resultID=8}", "${label?resultID=9}", "", "" },
+                    new[] { "B2", "C2", "B3", "C3" }.Select(a => Text(sheet, a)));
+                Assert.Equal(new[] { "1:1", "2:1", "1:3", "2:3" }, sheet.GetDrawingPatriarch().GetShapes().OfType<XSSFSimpleShape>()
+                    .Select(s => ((XSSFClientAnchor)s.GetAnchor()).Col1 + ":" + ((XSSFClientAnchor)s.GetAnchor()).Row1));
+            }
+        }
+
         [Fact]
         public void ParametersSetTheNextIds()
         {

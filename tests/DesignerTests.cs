@@ -184,6 +184,15 @@ namespace Tests
                 Assert.Equal("edited", CellText(template, "D6"));
                 Assert.Equal(Local("MSG_0006"), seen.Last());
 
+                // a new one discarded for another template, and the choice cancelled: none is open
+                Ui.Menu(designer, "tsmiCreateNewTemplate");
+                Ui.Answer(DialogResult.No, seen);
+                Ui.When(f => f.GetType().FullName == "System.Windows.Forms.CommonDialog+DialogForm",
+                    dialog => ((Button)Ui.All(dialog).First(c => c is Button && c.Text == "Cancel")).PerformClick());
+                Ui.Menu(designer, "tsmiOpenTemplate");
+                Assert.Null(Document(designer));
+                Assert.Null(Ui.Field<Microsoft.Office.Interop.Excel.Application>(designer, "currentExcelApp"));
+
                 Ui.ChooseFile(template);
                 Ui.Menu(designer, "tsmiOpenTemplate");
                 Type(designer, "discarded");

@@ -21,12 +21,12 @@ namespace ExcelDesigner
                 {
                     File.Delete(strFileName);
                 }
-                FileStream filestream = new FileStream(strFileName, FileMode.Create);
+                using (FileStream filestream = new FileStream(strFileName, FileMode.Create))
+                {
+                    binaryformat.Serialize(filestream, forSerialObject);
 
-                binaryformat.Serialize(filestream, forSerialObject);
-
-                filestream.Flush();
-                filestream.Close();
+                    filestream.Flush();
+                }
             }
             catch (Exception ex)
             {
@@ -48,9 +48,10 @@ namespace ExcelDesigner
                 binaryformat.Binder = new RestrictedBinder();
                 if (File.Exists(strFileName))
                 {
-                    FileStream filestream = new FileStream(strFileName, FileMode.Open);
-                    obj = (T)binaryformat.Deserialize(filestream);
-                    filestream.Close();
+                    using (FileStream filestream = new FileStream(strFileName, FileMode.Open))
+                    {
+                        obj = (T)binaryformat.Deserialize(filestream);
+                    }
                 }
                 else
                 {

@@ -250,6 +250,11 @@ namespace Microsoft.Office.Interop.Excel
 
         internal XSSFSheet Sheet { get; private set; }
 
+        public string Name
+        {
+            get { return Sheet.SheetName; }
+        }
+
         public PageSetup PageSetup
         {
             get { return new PageSetup(this); }

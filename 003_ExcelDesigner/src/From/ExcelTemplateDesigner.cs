@@ -195,18 +195,25 @@ namespace ExcelDesigner.From
                 DialogResult confirmResult = CMessageBox.ShowConfirmYesNoCancelBox("MSG_0006");
                 if(confirmResult == DialogResult.Yes)
                 {
-                    foreach (Workbook wb in this.currentExcelApp.Workbooks)
+                    try
                     {
-                        try
+                        foreach (Workbook wb in this.currentExcelApp.Workbooks)
                         {
-                            // Save comes before Close, and each workbook has its own try, so one
-                            // failing workbook does not stop the rest from closing.
-                            wb.Save();
-                            wb.Close(true, Missing.Value, Missing.Value);
+                            try
+                            {
+                                // Save comes before Close, and each workbook has its own try, so one
+                                // failing workbook does not stop the rest from closing.
+                                wb.Save();
+                                wb.Close(true, Missing.Value, Missing.Value);
+                            }
+                            catch
+                            {
+                            }
                         }
-                        catch
-                        {
-                        }
+                    }
+                    catch
+                    {
+                        // Excel was already quit or closed: there are no workbooks left to list.
                     }
 
                     try
@@ -227,18 +234,24 @@ namespace ExcelDesigner.From
                 }
                 else if (confirmResult == DialogResult.No)
                 {
-                    foreach (Workbook wb in this.currentExcelApp.Workbooks)
+                    try
                     {
-                        try
+                        foreach (Workbook wb in this.currentExcelApp.Workbooks)
                         {
-                            // Marking the workbook as saved lets Close run without prompting, so
-                            // unsaved edits are discarded.
-                            wb.Saved = true;
-                            wb.Close(true, Missing.Value, Missing.Value);
+                            try
+                            {
+                                // Marking the workbook as saved lets Close run without prompting, so
+                                // unsaved edits are discarded.
+                                wb.Saved = true;
+                                wb.Close(true, Missing.Value, Missing.Value);
+                            }
+                            catch
+                            {
+                            }
                         }
-                        catch
-                        {
-                        }
+                    }
+                    catch
+                    {
                     }
 
                     try
@@ -543,7 +556,7 @@ namespace ExcelDesigner.From
             {
                 // Same save, discard or cancel choice as for a new template. It is asked before
                 // the file dialog, so cancelling the file dialog still leaves the old instance
-                // quit.
+                // quit, and the fields no longer refer to it.
                 DialogResult confirmResult = CMessageBox.ShowConfirmYesNoCancelBox("MSG_0007");
                 if (confirmResult == DialogResult.Yes)
                 {
@@ -611,6 +624,8 @@ namespace ExcelDesigner.From
                 {
                     return;
                 }
+                this.currentExcelDocument = null;
+                this.currentExcelApp = null;
             }
 
             // Set filter
@@ -703,7 +718,7 @@ namespace ExcelDesigner.From
                         {
                             Worksheet ws = (Worksheet)ht;
                             ArrayList al = new ArrayList();
-                            this.bufferedArrayListList.Add("listname", al);
+                            this.bufferedArrayListList.Add(ws.Name, al);
                         }
                     }
                     catch
@@ -1020,7 +1035,7 @@ namespace ExcelDesigner.From
                 string printArea = oriSheet.PageSetup.PrintArea;
                 // Cells are parsed only inside the print area, so a sheet without one cannot be
                 // scanned and the message is shown instead.
-                if (printArea == null)
+                if (string.IsNullOrEmpty(printArea))
                 {
                     CMessageBox.ShowMessage("MSG_0009");
                     return result;
@@ -1039,9 +1054,9 @@ namespace ExcelDesigner.From
                     result = framework.GetMaxResultID() + 1;
                 }
             }
-            catch (Exception)
+            catch (Exception x)
             {
-
+                CMessageBox.ShowErrorMessage(x.Message);
             }
 
             return result;

@@ -18,9 +18,11 @@ namespace ExcelDesigner.From.Control
             base.Execute(wordApp, ExcelDoc, context);
             try
             {
-                CreateControlForm frmDisplay = new CreateControlForm();
-                frmDisplay.ShowDialog();
+                using (CreateControlForm frmDisplay = new CreateControlForm())
+                {
+                    frmDisplay.ShowDialog();
                 }
+            }
             catch (Exception eX)
             {
                 CMessageBox.ShowErrorMessage(eX.Message);

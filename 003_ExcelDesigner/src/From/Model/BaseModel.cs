@@ -32,19 +32,14 @@ namespace ExcelDesigner.From.Model
                 // SHARP output puts each expression in a text box over the cell instead of in the
                 // cell value.
                 Worksheet currSheet = ExcelApp.ActiveSheet as Worksheet;
-                // Enumerating the selection visits every cell of a merged area, and i counts those
-                // visits so that each area gets one expression. For a 2x3 merged area the count is
-                // 6: the first of its cells visited adds the expression, and the sixth resets i
-                // and the flag.
-                int i = 0;
-                bool blnFirstFlg = false;
+                // Enumerating the selection visits every cell of a merged area, row by row, so the
+                // areas side by side interleave. Each area gets one expression, at its top left
+                // cell, the first of its cells visited.
                 foreach (Microsoft.Office.Interop.Excel.Range r in ExcelApp.ActiveWindow.RangeSelection.Cells)
                 {
                     if ((bool)r.MergeCells)
                     {
-                        int count = r.MergeArea.Cells.Count;
-                        i++;
-                        if (!blnFirstFlg)
+                        if (r.Row == r.MergeArea.Row && r.Column == r.MergeArea.Column)
                         {
                             // Left and top move in by 1 point and width and height shrink by 1, so
                             // the right and bottom edges match the area's edges. The box outline
@@ -52,12 +47,6 @@ namespace ExcelDesigner.From.Model
                             Microsoft.Office.Interop.Excel.Shape shape = currSheet.Shapes.AddTextbox(MsoTextOrientation.msoTextOrientationHorizontal, (float)(double)r.MergeArea.Left + 1, (float)(double)r.MergeArea.Top + 1, (float)(double)r.MergeArea.Width - 1, (float)(double)r.MergeArea.Height - 1);
                             shape.TextFrame2.TextRange.Text = GetExpression(opSettingForm, context);
                             shape.Line.Visible = Microsoft.Office.Core.MsoTriState.msoFalse;
-                            blnFirstFlg = true;
-                        }
-                        if (i == count)
-                        {
-                            blnFirstFlg = false;
-                            i = 0;
                         }
                     }
                     else
@@ -71,24 +60,14 @@ namespace ExcelDesigner.From.Model
             }
             else
             {
-                int i = 0;
-                bool blnFirstFlg = false;
                 foreach (Microsoft.Office.Interop.Excel.Range r in ExcelApp.ActiveWindow.RangeSelection.Cells)
                 {
                     if ((bool)r.MergeCells)
                     {
-                        int count = r.MergeArea.Cells.Count;
-                        i++;
-                        if (!blnFirstFlg)
+                        if (r.Row == r.MergeArea.Row && r.Column == r.MergeArea.Column)
                         {
                             // Only one cell per merged area is written.
                             r.Value2 = GetExpression(opSettingForm, context);
-                            blnFirstFlg = true;
-                        }
-                        if (i == count)
-                        {
-                            blnFirstFlg = false;
-                            i = 0;
                         }
                     }
                     else
